@@ -222,14 +222,14 @@ public class TKD_SettingCtl : MonoBehaviour
 		{
 			id = myTankIdx;
 		}
-		// The back flag is not cleared here, so this branch respawns the tank and reloads the
-		// record on every frame the flag stays set.
+		// The back flag is cleared once handled, like the others, so the tank is respawned once.
 		if (screen3.back == pressed)
 		{
 			myTankIdx = id;
 			SpawnTank();
 			upgradeInfo.id = myTankID;
 			upgradeInfo.LoadUpgradeInfo();
+			screen3.back = false;
 		}
 		else if (screen3.next_Tank == pressed)
 		{
@@ -266,9 +266,9 @@ public class TKD_SettingCtl : MonoBehaviour
 			// val to val+1, so cost needs at least max entries.
 			if (upgradeInfo1.max > val)
 			{
-				// Strictly greater: with 100 gold a 100-gold level is not bought, unlike the
-				// unlock check, which accepts an equal amount.
-				if (upgradeInfo.GetUpgradeValByKey("GOLD") > upgradeInfo1.cost[val])
+				// Gold at least equal to the price, as for the unlock: with 100 gold a 100-gold
+				// level is bought, leaving 0.
+				if (upgradeInfo.GetUpgradeValByKey("GOLD") >= upgradeInfo1.cost[val])
 				{
 					upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") - upgradeInfo1.cost[val]);
 					val = val + 1;
@@ -285,7 +285,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			val = upgradeInfo.GetUpgradeValByKey(upgradeName);
 			if (upgradeInfo1.max > val)
 			{
-				if (upgradeInfo.GetUpgradeValByKey("GOLD") > upgradeInfo1.cost[val])
+				if (upgradeInfo.GetUpgradeValByKey("GOLD") >= upgradeInfo1.cost[val])
 				{
 					upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") - upgradeInfo1.cost[val]);
 					val = val + 1;
@@ -302,7 +302,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			val = upgradeInfo.GetUpgradeValByKey(upgradeName);
 			if (upgradeInfo1.max > val)
 			{
-				if (upgradeInfo.GetUpgradeValByKey("GOLD") > upgradeInfo1.cost[val])
+				if (upgradeInfo.GetUpgradeValByKey("GOLD") >= upgradeInfo1.cost[val])
 				{
 					upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") - upgradeInfo1.cost[val]);
 					val = val + 1;
@@ -319,7 +319,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			val = upgradeInfo.GetUpgradeValByKey(upgradeName);
 			if (upgradeInfo1.max > val)
 			{
-				if (upgradeInfo.GetUpgradeValByKey("GOLD") > upgradeInfo1.cost[val])
+				if (upgradeInfo.GetUpgradeValByKey("GOLD") >= upgradeInfo1.cost[val])
 				{
 					upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") - upgradeInfo1.cost[val]);
 					val = val + 1;
@@ -336,7 +336,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			val = upgradeInfo.GetUpgradeValByKey(upgradeName);
 			if (upgradeInfo1.max > val)
 			{
-				if (upgradeInfo.GetUpgradeValByKey("GOLD") > upgradeInfo1.cost[val])
+				if (upgradeInfo.GetUpgradeValByKey("GOLD") >= upgradeInfo1.cost[val])
 				{
 					upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") - upgradeInfo1.cost[val]);
 					val = val + 1;
@@ -353,7 +353,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			val = upgradeInfo.GetUpgradeValByKey(upgradeName);
 			if (upgradeInfo1.max > val)
 			{
-				if (upgradeInfo.GetUpgradeValByKey("GOLD") > upgradeInfo1.cost[val])
+				if (upgradeInfo.GetUpgradeValByKey("GOLD") >= upgradeInfo1.cost[val])
 				{
 					upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") - upgradeInfo1.cost[val]);
 					val = val + 1;
@@ -370,7 +370,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			val = upgradeInfo.GetUpgradeValByKey(upgradeName);
 			if (upgradeInfo1.max > val)
 			{
-				if (upgradeInfo.GetUpgradeValByKey("GOLD") > upgradeInfo1.cost[val])
+				if (upgradeInfo.GetUpgradeValByKey("GOLD") >= upgradeInfo1.cost[val])
 				{
 					upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") - upgradeInfo1.cost[val]);
 					val = val + 1;
@@ -387,7 +387,7 @@ public class TKD_SettingCtl : MonoBehaviour
 			val = upgradeInfo.GetUpgradeValByKey(upgradeName);
 			if (upgradeInfo1.max > val)
 			{
-				if (upgradeInfo.GetUpgradeValByKey("GOLD") > upgradeInfo1.cost[val])
+				if (upgradeInfo.GetUpgradeValByKey("GOLD") >= upgradeInfo1.cost[val])
 				{
 					upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") - upgradeInfo1.cost[val]);
 					val = val + 1;
