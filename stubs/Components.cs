@@ -42,8 +42,10 @@ namespace UnityEngine
 					float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
 					if (d[i] == 0)
 					{
-						t1 = o[i] < lo[i] || o[i] > hi[i] ? float.MaxValue : 0;
-						t2 = o[i] < lo[i] || o[i] > hi[i] ? -1 : float.MaxValue;
+						// Parallel to this pair of faces: inside them all the way, or never.
+						bool inside = o[i] >= lo[i] && o[i] <= hi[i];
+						t1 = inside ? 0 : -1;
+						t2 = inside ? float.MaxValue : -1;
 					}
 					enter = Math.Max(enter, Math.Min(t1, t2));
 					exit = Math.Min(exit, Math.Max(t1, t2));
