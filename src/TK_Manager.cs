@@ -85,7 +85,7 @@ public class TK_Manager : MonoBehaviour
 		tankObj.tag = "Tank";
 		tankObj.transform.position = pos;
 		tankObj.transform.rotation = rot;
-		((BoxCollider)tankObj.AddComponent(typeof(BoxCollider))).size = new Vector3(5, 4, 5);
+		((BoxCollider)tankObj.AddComponent(typeof(BoxCollider))).size = new Vector3(5, 6, 5);
 		tankObj.AddComponent(typeof(TextMesh));
 		TK_TankCtl tankCtl = (TK_TankCtl)tankObj.AddComponent(typeof(TK_TankCtl));
 		tankCtl.tankID = tankID;
@@ -95,18 +95,45 @@ public class TK_Manager : MonoBehaviour
 		tankCtl.maxSpeed = info.maxSpeed;
 		tankCtl.reloadTime = info.reloadTime;
 		tankCtl.shellType = info.shellType;
+		tankCtl.shellPower = (info.shellType + 1) * 10;
 		tankCtl.shellCapacity = info.shellCapacity;
+		tankCtl.currentShells = info.shellCapacity;
 		tankCtl.resupplyTime = info.resupplyTime;
 		tankCtl.maxFuel = info.maxFuel;
+		tankCtl.currentFuel = info.maxFuel;
 		tankCtl.gold = info.gold;
 		return tankCtl;
 	}
 
+	/// <summary>
+	/// Spawns nothing itself: calls back with (safe, tankID, teamID, tankInfoID, pos, rot), safe when
+	/// no live tank stands within a tank's length of pos.
+	/// </summary>
 	public virtual void SpawnTankSafe(string tankID, string teamID, string tankInfoID, Vector3 pos, Quaternion rot, Boo.Lang.ICallable callback)
 	{
+		bool safe = true;
+		foreach (GameObject tankObj in GameObject.FindGameObjectsWithTag("Tank"))
+		{
+			Vector3 pos2D = new Vector3(tankObj.transform.position.x, pos.y, tankObj.transform.position.z);
+			safe = safe && Vector3.Distance(pos2D, pos) > 6;
+		}
+		callback.Call(new object[] { safe, tankID, teamID, tankInfoID, pos, rot });
 	}
 
+	/// <summary>
+	/// Puts the bought upgrade levels on top of the tank's TankInfo values.
+	/// </summary>
 	public virtual void ApplyUpgradeInfo(UserUpgradeInfo upgradeInfo, TK_TankCtl tankCtl)
 	{
+		tankCtl.maxArmor += 10 * upgradeInfo.GetUpgradeValByKey("ARMOR");
+		tankCtl.currentArmor = tankCtl.maxArmor;
+		tankCtl.maxSpeed += 0.5f * upgradeInfo.GetUpgradeValByKey("ENGINE");
+		tankCtl.reloadTime *= 1 - 0.1f * upgradeInfo.GetUpgradeValByKey("RELOAD");
+		tankCtl.shellPower = (tankCtl.shellType + upgradeInfo.GetUpgradeValByKey("SHELL") + 1) * 10;
+		tankCtl.maxFuel += 20 * upgradeInfo.GetUpgradeValByKey("FUEL");
+		tankCtl.currentFuel = tankCtl.maxFuel;
+		tankCtl.hawkeyeRadius += 3 * upgradeInfo.GetUpgradeValByKey("HAWKEYE");
+		tankCtl.itemRadius += 2 * upgradeInfo.GetUpgradeValByKey("MAGNET");
+		tankCtl.turnSpeed += 6 * upgradeInfo.GetUpgradeValByKey("GREASE");
 	}
 }
