@@ -134,8 +134,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		}
 		tmpTankInfoObj = tankMngObj.GetTankInfoByID(myTankID);
 		upgradeInfo = new UserUpgradeInfo();
-		// Unlike the drive mode, the id is not set before loading, so the stored upgrades may not
-		// belong to myTankID.
+		upgradeInfo.id = myTankID;
 		upgradeInfo.LoadUpgradeInfo();
 		GameObject[] spawnPoints = null;
 		spawnPoints = GameObject.FindGameObjectsWithTag("Respawn");
