@@ -189,7 +189,7 @@ public static class Host
 			var tank = (TK_TankCtl)o.GetComponent(typeof(TK_TankCtl));
 			var ring = (LineRenderer)o.GetComponent(typeof(LineRenderer));
 			if (tank)
-				screen.Append($"\ntank {tank.tankID} {o.name} team {tank.teamID} at {o.transform.position} armor {tank.currentArmor}/{tank.maxArmor} \"{text.text}\"");
+				screen.Append($"\ntank {tank.tankID} {o.name} team {tank.teamID} at {o.transform.position} facing {o.transform.eulerAngles.y:F0} turret {tank.turretAngle:F0} gun {tank.gunAngle:F0} armor {tank.currentArmor}/{tank.maxArmor} \"{text.text}\"");
 			else if (text)
 				screen.Append($"\ntext {o.name}: {text.text}");
 			if (ring && ring.positions.Length > 18)

@@ -10,6 +10,8 @@ public static class Scenes
 	public static void Load(string scene)
 	{
 		PlayerPrefs.DeleteAll();
+		Input.keys.Clear();
+		Input.axes.Clear();
 		Host.Load(scene);
 		Host.Run(1);
 	}
