@@ -127,7 +127,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 		if (evt == TK_EVENT.OnGetItem)
 		{
 			// Gold is stored as a float in the upgrade info and the item amount is parsed from the
-			// second payload field; the sum is not saved here.
+			// second payload field; SetUpgradeValByKey saves the sum to PlayerPrefs.
 			upgradeInfo.SetUpgradeValByKey("GOLD", (float)(upgradeInfo.GetUpgradeValByKey("GOLD") + UnityBuiltins.parseInt(parts[1])));
 			return;
 		}
@@ -265,8 +265,8 @@ public class TKD_ManualDCtl : MonoBehaviour
 			audioCtl.volume = (float)0.07;
 		}
 		// A repair costs 10 gold for 10 armor, and the button shows only when armor is below
-		// maximum and some gold remains. Gold can go negative if fewer than 10 remain.
-		if (myTankCtl.currentArmor < myTankCtl.maxArmor && upgradeInfo.GetUpgradeValByKey("GOLD") > 0f)
+		// maximum and at least 10 gold remain, so gold never goes negative.
+		if (myTankCtl.currentArmor < myTankCtl.maxArmor && upgradeInfo.GetUpgradeValByKey("GOLD") >= 10f)
 		{
 			control.healingButt.gameObject.SetActive(true);
 			if (control.healing_Tank == pressed)
