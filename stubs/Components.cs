@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public Collider collider;
-		public float distance;
 	}
 
 	public class Collider : Component
@@ -53,7 +52,7 @@ namespace UnityEngine
 				if (enter <= exit && enter < nearest)
 				{
 					nearest = enter;
-					hitInfo = new RaycastHit { point = ray.origin + ray.direction * enter, collider = box, distance = enter };
+					hitInfo = new RaycastHit { point = ray.origin + ray.direction * enter, collider = box };
 				}
 			}
 			return hitInfo.collider;

@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		internal N.Vector3 n => new N.Vector3(x, y, z);
 
-		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
 
