@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using UnityStandardAssets.CrossPlatformInput;
@@ -91,11 +90,11 @@ public class TKD_ManualDCtl : MonoBehaviour
 		string[] parts = param.Split(";"[0]);
 		TK_ItemCtl itemCtl = null;
 		TK_TankCtl otherTank = null;
-		PutMsg(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Time.time, " Event : "), eid), " from "), tkCtl.tankID));
+		PutMsg(Time.time + " Event : " + eid + " from " + tkCtl.tankID);
 		TK_EVENT evt = eid;
 		if (evt == TK_EVENT.OnHello)
 		{
-			tkCtl.SetFlowText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(tkCtl.currentArmor, "/"), tkCtl.maxArmor));
+			tkCtl.SetFlowText(tkCtl.currentArmor + "/" + tkCtl.maxArmor);
 			return;
 		}
 		if (evt == TK_EVENT.OnCollision)
@@ -116,7 +115,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 		}
 		if (evt == TK_EVENT.OnHit)
 		{
-			tkCtl.SetFlowText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(tkCtl.currentArmor, "/"), tkCtl.maxArmor));
+			tkCtl.SetFlowText(tkCtl.currentArmor + "/" + tkCtl.maxArmor);
 			PutMsg(param);
 			return;
 		}
@@ -169,7 +168,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bad EventID : ", eid), " From "), tkCtl.tankID));
+			UnityEngine.Debug.Log("Bad EventID : " + eid + " From " + tkCtl.tankID);
 		}
 	}
 
@@ -202,7 +201,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 			enemyTank = null;
 			// Random.Range with int arguments excludes the maximum, so enemy tank IDs run from
 			// TANK0 to TANK11.
-			enemyTank = tankMngObj.SpawnTank("EnemyTank", "Enemy", RuntimeServices.op_Addition("TANK", UnityEngine.Random.Range(0, 12)), points[i].transform.position, points[i].transform.rotation);
+			enemyTank = tankMngObj.SpawnTank("EnemyTank", "Enemy", "TANK" + UnityEngine.Random.Range(0, 12), points[i].transform.position, points[i].transform.rotation);
 			enemyTank.autoFireFlag = true;
 			enemyTank.CallBackFunction = CallBackFunc;
 			((RandomMove)points[i].GetComponent(typeof(RandomMove))).myTankCtl = enemyTank;
@@ -277,7 +276,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 					myTankCtl.currentArmor = myTankCtl.maxArmor;
 				}
 				upgradeInfo.SetUpgradeValByKey("GOLD", (float)(upgradeInfo.GetUpgradeValByKey("GOLD") - 10));
-				myTankCtl.SetFlowText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(myTankCtl.currentArmor, "/"), myTankCtl.maxArmor));
+				myTankCtl.SetFlowText(myTankCtl.currentArmor + "/" + myTankCtl.maxArmor);
 				// The button flag is cleared after one use so holding the button does not repair
 				// every frame.
 				control.healing_Tank = false;
@@ -408,8 +407,8 @@ public class TKD_ManualDCtl : MonoBehaviour
 
 	public virtual void GUI_Update()
 	{
-		gold.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("GOLD"));
-		Text.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, control.x2), "/"), control.y2);
+		gold.text = upgradeInfo.GetUpgradeValByKey("GOLD").ToString();
+		Text.text = control.x2 + "/" + control.y2;
 	}
 
 	public virtual void HideAim()
@@ -470,7 +469,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 			{
 				break;
 			}
-			result = RuntimeServices.op_Addition(RuntimeServices.op_Addition(msgRingBuffer[idx], "\n"), result);
+			result = msgRingBuffer[idx] + "\n" + result;
 			lineCount++;
 		}
 		displayBuffer = result;

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -39,11 +38,11 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		string[] parts = param.Split(";"[0]);
 		TK_ItemCtl itemCtl = null;
 		TK_TankCtl t = null;
-		PutMsg(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Time.time, " Event : "), eid), " from "), tkCtl.tankID));
+		PutMsg(Time.time + " Event : " + eid + " from " + tkCtl.tankID);
 		TK_EVENT evt = eid;
 		if (evt == TK_EVENT.OnHello)
 		{
-			tkCtl.SetFlowText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(tkCtl.currentArmor, "/"), tkCtl.maxArmor));
+			tkCtl.SetFlowText(tkCtl.currentArmor + "/" + tkCtl.maxArmor);
 			return;
 		}
 		if (evt == TK_EVENT.OnCollision)
@@ -64,7 +63,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		}
 		if (evt == TK_EVENT.OnHit)
 		{
-			tkCtl.SetFlowText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(tkCtl.currentArmor, "/"), tkCtl.maxArmor));
+			tkCtl.SetFlowText(tkCtl.currentArmor + "/" + tkCtl.maxArmor);
 			PutMsg(param);
 			return;
 		}
@@ -118,7 +117,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bad EventID : ", eid), " From "), tkCtl.tankID));
+			UnityEngine.Debug.Log("Bad EventID : " + eid + " From " + tkCtl.tankID);
 		}
 	}
 
@@ -144,7 +143,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		for (; i < points.Length; i++)
 		{
 			enemyTank = null;
-			enemyTank = tankMngObj.SpawnTank("EnemyTank", "Enemy", RuntimeServices.op_Addition("TANK", UnityEngine.Random.Range(0, 12)), points[i].transform.position, points[i].transform.rotation);
+			enemyTank = tankMngObj.SpawnTank("EnemyTank", "Enemy", "TANK" + UnityEngine.Random.Range(0, 12), points[i].transform.position, points[i].transform.rotation);
 			enemyTank.autoFireFlag = true;
 			enemyTank.CallBackFunction = CallBackFunc;
 		}
@@ -342,7 +341,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 			{
 				break;
 			}
-			result = RuntimeServices.op_Addition(RuntimeServices.op_Addition(msgRingBuffer[idx], "\n"), result);
+			result = msgRingBuffer[idx] + "\n" + result;
 			lineCount++;
 		}
 		displayBuffer = result;

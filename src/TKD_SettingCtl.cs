@@ -1,7 +1,6 @@
 using System;
 using UnityScript.Lang;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -399,108 +398,108 @@ public class TKD_SettingCtl : MonoBehaviour
 		}
 		if (nameTank != null)
 		{
-			nameTank.text = RuntimeServices.op_Addition(string.Empty, tankMngObj.ip_I18NObj.GetGlobalString(tanki.name));
+			nameTank.text = tankMngObj.ip_I18NObj.GetGlobalString(tanki.name);
 		}
 		if (armor != null)
 		{
-			armor.text = RuntimeServices.op_Addition(string.Empty, tanki.maxArmor);
+			armor.text = tanki.maxArmor.ToString();
 		}
 		if (armorUp != null)
 		{
-			armorUp.text = RuntimeServices.op_Addition("+", upgradeInfo.GetUpgradeValByKey("ARMOR"));
+			armorUp.text = "+" + upgradeInfo.GetUpgradeValByKey("ARMOR");
 		}
 		if (armorCost != null)
 		{
 			// Shows the next level's price, or "max" once the level reaches max, so cost is never
 			// indexed past the last level.
-			armorCost.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("ARMOR") < tankMngObj.GetUpgradeInfoByID("ARMOR").max ? RuntimeServices.op_Addition("$", tankMngObj.GetUpgradeInfoByID("ARMOR").cost[upgradeInfo.GetUpgradeValByKey("ARMOR")]) : "max");
+			armorCost.text = upgradeInfo.GetUpgradeValByKey("ARMOR") < tankMngObj.GetUpgradeInfoByID("ARMOR").max ? "$" + tankMngObj.GetUpgradeInfoByID("ARMOR").cost[upgradeInfo.GetUpgradeValByKey("ARMOR")] : "max";
 		}
 		if (speed != null)
 		{
-			speed.text = RuntimeServices.op_Addition(string.Empty, tanki.maxSpeed);
+			speed.text = tanki.maxSpeed.ToString();
 		}
 		if (speedUp != null)
 		{
-			speedUp.text = RuntimeServices.op_Addition("+", upgradeInfo.GetUpgradeValByKey("ENGINE"));
+			speedUp.text = "+" + upgradeInfo.GetUpgradeValByKey("ENGINE");
 		}
 		if (speedCost != null)
 		{
-			speedCost.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("ENGINE") < tankMngObj.GetUpgradeInfoByID("ENGINE").max ? RuntimeServices.op_Addition("$", tankMngObj.GetUpgradeInfoByID("ENGINE").cost[upgradeInfo.GetUpgradeValByKey("ENGINE")]) : "max");
+			speedCost.text = upgradeInfo.GetUpgradeValByKey("ENGINE") < tankMngObj.GetUpgradeInfoByID("ENGINE").max ? "$" + tankMngObj.GetUpgradeInfoByID("ENGINE").cost[upgradeInfo.GetUpgradeValByKey("ENGINE")] : "max";
 		}
 		if (reload != null)
 		{
-			reload.text = RuntimeServices.op_Addition(string.Empty, tanki.reloadTime);
+			reload.text = tanki.reloadTime.ToString();
 		}
 		if (reloadUp != null)
 		{
-			reloadUp.text = RuntimeServices.op_Addition("+", upgradeInfo.GetUpgradeValByKey("RELOAD"));
+			reloadUp.text = "+" + upgradeInfo.GetUpgradeValByKey("RELOAD");
 		}
 		if (reloadCost != null)
 		{
-			reloadCost.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("RELOAD") < tankMngObj.GetUpgradeInfoByID("RELOAD").max ? RuntimeServices.op_Addition("$", tankMngObj.GetUpgradeInfoByID("RELOAD").cost[upgradeInfo.GetUpgradeValByKey("RELOAD")]) : "max");
+			reloadCost.text = upgradeInfo.GetUpgradeValByKey("RELOAD") < tankMngObj.GetUpgradeInfoByID("RELOAD").max ? "$" + tankMngObj.GetUpgradeInfoByID("RELOAD").cost[upgradeInfo.GetUpgradeValByKey("RELOAD")] : "max";
 		}
 		if (shellT != null)
 		{
 			// Shell value shown is (shellType + SHELL level + 1) * 10; shellType 0 with level 2
 			// shows 30.
-			shellT.text = RuntimeServices.op_Addition(string.Empty, (tanki.shellType + upgradeInfo.GetUpgradeValByKey("SHELL") + 1) * 10);
+			shellT.text = ((tanki.shellType + upgradeInfo.GetUpgradeValByKey("SHELL") + 1) * 10).ToString();
 		}
 		if (shellTCost != null)
 		{
-			shellTCost.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("SHELL") < tankMngObj.GetUpgradeInfoByID("SHELL").max ? RuntimeServices.op_Addition("$", tankMngObj.GetUpgradeInfoByID("SHELL").cost[upgradeInfo.GetUpgradeValByKey("SHELL")]) : "max");
+			shellTCost.text = upgradeInfo.GetUpgradeValByKey("SHELL") < tankMngObj.GetUpgradeInfoByID("SHELL").max ? "$" + tankMngObj.GetUpgradeInfoByID("SHELL").cost[upgradeInfo.GetUpgradeValByKey("SHELL")] : "max";
 		}
 		if (shellC != null)
 		{
-			shellC.text = RuntimeServices.op_Addition(string.Empty, tanki.shellCapacity);
+			shellC.text = tanki.shellCapacity.ToString();
 		}
 		if (resuply != null)
 		{
-			resuply.text = RuntimeServices.op_Addition(string.Empty, tanki.resupplyTime);
+			resuply.text = tanki.resupplyTime.ToString();
 		}
 		if (fuel != null)
 		{
-			fuel.text = RuntimeServices.op_Addition(string.Empty, tanki.maxFuel);
+			fuel.text = tanki.maxFuel.ToString();
 		}
 		if (fuelUp != null)
 		{
-			fuelUp.text = RuntimeServices.op_Addition("+", upgradeInfo.GetUpgradeValByKey("FUEL"));
+			fuelUp.text = "+" + upgradeInfo.GetUpgradeValByKey("FUEL");
 		}
 		if (fuelCost != null)
 		{
-			fuelCost.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("FUEL") < tankMngObj.GetUpgradeInfoByID("FUEL").max ? RuntimeServices.op_Addition("$", tankMngObj.GetUpgradeInfoByID("FUEL").cost[upgradeInfo.GetUpgradeValByKey("FUEL")]) : "max");
+			fuelCost.text = upgradeInfo.GetUpgradeValByKey("FUEL") < tankMngObj.GetUpgradeInfoByID("FUEL").max ? "$" + tankMngObj.GetUpgradeInfoByID("FUEL").cost[upgradeInfo.GetUpgradeValByKey("FUEL")] : "max";
 		}
 		if (goldTank != null)
 		{
-			goldTank.text = RuntimeServices.op_Addition("$", tanki.gold);
+			goldTank.text = "$" + tanki.gold;
 		}
 		if (gold != null)
 		{
-			gold.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("GOLD"));
+			gold.text = upgradeInfo.GetUpgradeValByKey("GOLD").ToString();
 		}
 		if (hawkUp != null)
 		{
 			// The "/10" denominator is fixed text and does not read the upgrade's max.
-			hawkUp.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", upgradeInfo.GetUpgradeValByKey("HAWKEYE")), "/10)");
+			hawkUp.text = "(" + upgradeInfo.GetUpgradeValByKey("HAWKEYE") + "/10)";
 		}
 		if (hawkCost != null)
 		{
-			hawkCost.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("HAWKEYE") < tankMngObj.GetUpgradeInfoByID("HAWKEYE").max ? RuntimeServices.op_Addition("$", tankMngObj.GetUpgradeInfoByID("HAWKEYE").cost[upgradeInfo.GetUpgradeValByKey("HAWKEYE")]) : "max");
+			hawkCost.text = upgradeInfo.GetUpgradeValByKey("HAWKEYE") < tankMngObj.GetUpgradeInfoByID("HAWKEYE").max ? "$" + tankMngObj.GetUpgradeInfoByID("HAWKEYE").cost[upgradeInfo.GetUpgradeValByKey("HAWKEYE")] : "max";
 		}
 		if (magnetUp != null)
 		{
-			magnetUp.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", upgradeInfo.GetUpgradeValByKey("MAGNET")), "/10)");
+			magnetUp.text = "(" + upgradeInfo.GetUpgradeValByKey("MAGNET") + "/10)";
 		}
 		if (magnetCost != null)
 		{
-			magnetCost.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("MAGNET") < tankMngObj.GetUpgradeInfoByID("MAGNET").max ? RuntimeServices.op_Addition("$", tankMngObj.GetUpgradeInfoByID("MAGNET").cost[upgradeInfo.GetUpgradeValByKey("MAGNET")]) : "max");
+			magnetCost.text = upgradeInfo.GetUpgradeValByKey("MAGNET") < tankMngObj.GetUpgradeInfoByID("MAGNET").max ? "$" + tankMngObj.GetUpgradeInfoByID("MAGNET").cost[upgradeInfo.GetUpgradeValByKey("MAGNET")] : "max";
 		}
 		if (greaseUp != null)
 		{
-			greaseUp.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", upgradeInfo.GetUpgradeValByKey("GREASE")), "/10)");
+			greaseUp.text = "(" + upgradeInfo.GetUpgradeValByKey("GREASE") + "/10)";
 		}
 		if (greaseCost != null)
 		{
-			greaseCost.text = RuntimeServices.op_Addition(string.Empty, upgradeInfo.GetUpgradeValByKey("GREASE") < tankMngObj.GetUpgradeInfoByID("GREASE").max ? RuntimeServices.op_Addition("$", tankMngObj.GetUpgradeInfoByID("GREASE").cost[upgradeInfo.GetUpgradeValByKey("GREASE")]) : "max");
+			greaseCost.text = upgradeInfo.GetUpgradeValByKey("GREASE") < tankMngObj.GetUpgradeInfoByID("GREASE").max ? "$" + tankMngObj.GetUpgradeInfoByID("GREASE").cost[upgradeInfo.GetUpgradeValByKey("GREASE")] : "max";
 		}
 	}
 	
@@ -514,8 +513,8 @@ public class TKD_SettingCtl : MonoBehaviour
 		int val = default(int);
 		upgi = tankMngObj.GetUpgradeInfoByID(upgradeName);
 		val = upgradeInfo.GetUpgradeValByKey(upgradeName);
-		textUp.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, mark), val);
-		textCost.text = RuntimeServices.op_Addition(string.Empty, val < upgi.max ? RuntimeServices.op_Addition("$", upgi.cost[val]) : "max");
+		textUp.text = mark + val;
+		textCost.text = val < upgi.max ? "$" + upgi.cost[val] : "max";
 	}
 	
 	/// <summary>
@@ -528,8 +527,8 @@ public class TKD_SettingCtl : MonoBehaviour
 		int val = default(int);
 		upgi = tankMngObj.GetUpgradeInfoByID(upgradeName);
 		val = upgradeInfo.GetUpgradeValByKey(upgradeName);
-		textUp.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", val), "/10)");
-		textCost.text = RuntimeServices.op_Addition(string.Empty, val < upgi.max ? RuntimeServices.op_Addition("$", upgi.cost[val]) : "max");
+		textUp.text = "(" + val + "/10)";
+		textCost.text = val < upgi.max ? "$" + upgi.cost[val] : "max";
 	}
 	
 }

@@ -1,6 +1,6 @@
-// Stand-ins for the small script runtimes that the scripts import: the Boo runtime's string
-// addition and callable, UnityScript's Array and helpers, and the cross-platform input manager of
-// the engine's standard assets, which reads the stand-in Input's axes.
+// Stand-ins for the small script runtimes that the scripts import: the Boo runtime's callable,
+// UnityScript's Array and helpers, and the cross-platform input manager of the engine's standard
+// assets, which reads the stand-in Input's axes.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,15 +10,6 @@ namespace Boo.Lang
 	public interface ICallable
 	{
 		object Call(object[] args);
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		/// <summary>Joins the string forms of both operands.</summary>
-		public static string op_Addition(object left, object right) => string.Concat(left, right);
 	}
 }
 
