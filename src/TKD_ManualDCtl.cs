@@ -79,7 +79,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 		audioCtl = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 		audioCtl.clip = (AudioClip)Resources.Load("tank_engine");
 		audioCtl.loop = true;
-		audioCtl.volume = (float)0.03;
+		audioCtl.volume = 0.03f;
 		audioCtl.Play();
 	}
 
@@ -127,7 +127,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 		{
 			// Gold is stored as a float in the upgrade info and the item amount is parsed from the
 			// second payload field; SetUpgradeValByKey saves the sum to PlayerPrefs.
-			upgradeInfo.SetUpgradeValByKey("GOLD", (float)(upgradeInfo.GetUpgradeValByKey("GOLD") + UnityBuiltins.parseInt(parts[1])));
+			upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") + UnityBuiltins.parseInt(parts[1]));
 			return;
 		}
 		if (evt == TK_EVENT.OnDetectTank)
@@ -135,7 +135,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 			otherTank = (TK_TankCtl)go.GetComponent(typeof(TK_TankCtl));
 			// Only tanks on a different team become aim targets; detections of teammates or
 			// non-tank objects are ignored.
-			if ((bool)otherTank && tkCtl.teamID != otherTank.teamID)
+			if (otherTank && tkCtl.teamID != otherTank.teamID)
 			{
 				tkCtl.aimTarget = go.transform;
 			}
@@ -146,7 +146,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 			itemCtl = (TK_ItemCtl)go.GetComponent(typeof(TK_ItemCtl));
 			// An item is claimed by the first tank that detects it; later detections leave the
 			// existing target alone.
-			if ((bool)itemCtl && !itemCtl.target)
+			if (itemCtl && !itemCtl.target)
 			{
 				itemCtl.target = tkCtl.transform;
 			}
@@ -156,7 +156,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 		{
 			// Any tank other than the player drops an item 3 units above where it died, and the
 			// item is sent toward the player's tank.
-			if ((UnityEngine.Object)tkCtl != (UnityEngine.Object)myTankCtl)
+			if (tkCtl != myTankCtl)
 			{
 				itemCtl = (TK_ItemCtl)((GameObject)UnityEngine.Object.Instantiate(itemPrefab, new Vector3(tkCtl.transform.position.x, tkCtl.transform.position.y + 3f, tkCtl.transform.position.z), tkCtl.transform.rotation)).GetComponent(typeof(TK_ItemCtl));
 				itemCtl.target = myTankCtl.transform;
@@ -176,8 +176,8 @@ public class TKD_ManualDCtl : MonoBehaviour
 	{
 		// Initial crosshair point; Update later moves it to 50% width and 80% height of the
 		// screen.
-		xT = (float)Screen.width / 2f;
-		yT = 3f * ((float)Screen.height / 4f);
+		xT = Screen.width / 2f;
+		yT = 3f * (Screen.height / 4f);
 		tankMngObj = (TK_Manager)GameObject.Find("TankKitManager").GetComponent(typeof(TK_Manager));
 		msgRingBuffer = new string[20];
 		msgIdx = 0;
@@ -246,7 +246,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 			posY = myTankCtl.transform.position.y + 4f;
 			height = Mathf.Cos((float)0.017453292519943295 * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.z;
 			lineRenderer.SetPosition(i, new Vector3(radius, posY, height));
-			angle += 360f / (float)segments;
+			angle += 360f / segments;
 		}
 	}
 
@@ -257,11 +257,11 @@ public class TKD_ManualDCtl : MonoBehaviour
 		// Engine hum is louder while the tank is moving.
 		if (myTankCtl.currentVelocity == 0)
 		{
-			audioCtl.volume = (float)0.03;
+			audioCtl.volume = 0.03f;
 		}
 		else
 		{
-			audioCtl.volume = (float)0.07;
+			audioCtl.volume = 0.07f;
 		}
 		// A repair costs 10 gold for 10 armor, and the button shows only when armor is below
 		// maximum and at least 10 gold remain, so gold never goes negative.
@@ -275,7 +275,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 				{
 					myTankCtl.currentArmor = myTankCtl.maxArmor;
 				}
-				upgradeInfo.SetUpgradeValByKey("GOLD", (float)(upgradeInfo.GetUpgradeValByKey("GOLD") - 10));
+				upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") - 10);
 				myTankCtl.SetFlowText(myTankCtl.currentArmor + "/" + myTankCtl.maxArmor);
 				// The button flag is cleared after one use so holding the button does not repair
 				// every frame.
@@ -296,8 +296,8 @@ public class TKD_ManualDCtl : MonoBehaviour
 		{
 			return;
 		}
-		xT = (float)((double)Screen.width * 0.5);
-		yT = (float)((double)Screen.height * 0.8);
+		xT = (float)(Screen.width * 0.5);
+		yT = (float)(Screen.height * 0.8);
 		// The aim raycast runs at most every 0.1 s to limit physics queries.
 		if (Time.time > aimByMouseTick)
 		{
@@ -310,19 +310,19 @@ public class TKD_ManualDCtl : MonoBehaviour
 		}
 		cameraPiv.transform.position = myTankCtl.gameObject.transform.position;
 		myX = Mathf.Lerp(myX, control.x2, Time.deltaTime * 1.5f);
-		cameraPiv.transform.eulerAngles = new Vector3((float)((double)cameraPiv.transform.eulerAngles.x + (double)control.y2 * 10.0), (float)((double)cameraPiv.transform.eulerAngles.y - (double)myX * 30.0), (float)0);
+		cameraPiv.transform.eulerAngles = new Vector3((float)(cameraPiv.transform.eulerAngles.x + control.y2 * 10.0), (float)(cameraPiv.transform.eulerAngles.y - myX * 30.0), 0);
 		// Euler x is read back in 0..360. Angles above 40 and up to 300 are clamped to 40, angles
 		// in (300, 360) snap to 0, and 0..40 pass through. Pitch therefore stays between level and
 		// 40 degrees down.
-		if (cameraPiv.transform.eulerAngles.x >= (double)360 || cameraPiv.transform.eulerAngles.x <= (double)300)
+		if (cameraPiv.transform.eulerAngles.x >= 360 || cameraPiv.transform.eulerAngles.x <= 300)
 		{
-			if (cameraPiv.transform.eulerAngles.x > (double)40)
+			if (cameraPiv.transform.eulerAngles.x > 40)
 			{
-				cameraPiv.transform.eulerAngles = new Vector3(40, cameraPiv.transform.eulerAngles.y, (float)0);
+				cameraPiv.transform.eulerAngles = new Vector3(40, cameraPiv.transform.eulerAngles.y, 0);
 			}
 		} else
 		{
-			cameraPiv.transform.eulerAngles = new Vector3(0, cameraPiv.transform.eulerAngles.y, (float)0);
+			cameraPiv.transform.eulerAngles = new Vector3(0, cameraPiv.transform.eulerAngles.y, 0);
 		}
 		if (control.fire_Tank == pressed)
 		{
@@ -427,7 +427,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 		{
 			// OnGUI uses a top-left origin, so the y value is mirrored from screen space; the
 			// 100×100 icon is centred on the aim point.
-			GUI.Label(new Rect(xT - 50f, (float)Screen.height - yT - 50f, 100f, 100f), aim);
+			GUI.Label(new Rect(xT - 50f, Screen.height - yT - 50f, 100f, 100f), aim);
 		}
 	}
 

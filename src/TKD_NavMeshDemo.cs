@@ -73,13 +73,13 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		}
 		if (evt == TK_EVENT.OnGetItem)
 		{
-			upgradeInfo.SetUpgradeValByKey("GOLD", (float)(upgradeInfo.GetUpgradeValByKey("GOLD") + UnityBuiltins.parseInt(parts[1])));
+			upgradeInfo.SetUpgradeValByKey("GOLD", upgradeInfo.GetUpgradeValByKey("GOLD") + UnityBuiltins.parseInt(parts[1]));
 			return;
 		}
 		if (evt == TK_EVENT.OnDetectTank)
 		{
 			t = (TK_TankCtl)go.GetComponent(typeof(TK_TankCtl));
-			if ((bool)t && tkCtl.teamID != t.teamID)
+			if (t && tkCtl.teamID != t.teamID)
 			{
 				tkCtl.aimTarget = go.transform;
 				// Moving to its own position stops the tank so it engages the detected enemy
@@ -91,7 +91,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		if (evt == TK_EVENT.OnDetectItem)
 		{
 			itemCtl = (TK_ItemCtl)go.GetComponent(typeof(TK_ItemCtl));
-			if ((bool)itemCtl && !itemCtl.target)
+			if (itemCtl && !itemCtl.target)
 			{
 				itemCtl.target = tkCtl.transform;
 			}
@@ -99,13 +99,13 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		}
 		if (evt == TK_EVENT.OnBye)
 		{
-			if ((UnityEngine.Object)tkCtl != (UnityEngine.Object)myTankCtl)
+			if (tkCtl != myTankCtl)
 			{
 				itemCtl = (TK_ItemCtl)((GameObject)UnityEngine.Object.Instantiate(itemPrefab, new Vector3(tkCtl.transform.position.x, tkCtl.transform.position.y + 3f, tkCtl.transform.position.z), tkCtl.transform.rotation)).GetComponent(typeof(TK_ItemCtl));
 				// The dropped item carries the dead tank's gold, and the player's aim is cleared
 				// if it pointed at that tank.
 				itemCtl.gold = tkCtl.gold;
-				if ((UnityEngine.Object)tkCtl.transform == (UnityEngine.Object)myTankCtl.aimTarget)
+				if (tkCtl.transform == myTankCtl.aimTarget)
 				{
 					myTankCtl.aimTarget = null;
 				}
@@ -193,7 +193,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 			posY = myTankCtl.transform.position.y + 4f;
 			height = Mathf.Cos((float)0.017453292519943295 * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.z;
 			lineRenderer.SetPosition(i, new Vector3(radius, posY, height));
-			angle += 360f / (float)segments;
+			angle += 360f / segments;
 		}
 	}
 
@@ -280,7 +280,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		GUI.Label(new Rect((float)120, (float)50, (float)240, (float)50), tankMngObj.ip_I18NObj.GetGlobalString(tmpTankInfoObj.name));
+		GUI.Label(new Rect(120, 50, 240, 50), tankMngObj.ip_I18NObj.GetGlobalString(tmpTankInfoObj.name));
 		string text = null;
 		// The localized ST2001 format string must use placeholders no higher than {11} to match
 		// these 12 arguments.
@@ -299,14 +299,14 @@ public class TKD_NavMeshDemo : MonoBehaviour
 			upgradeInfo.GetUpgradeValByKey("FUEL"),
 			tmpTankInfoObj.gold
 		});
-		GUI.Label(new Rect((float)120, (float)70, (float)840, (float)50), text);
+		GUI.Label(new Rect(120, 70, 840, 50), text);
 		float reloadTime = 0;
 		reloadTime = myTankCtl.GetReloadTime();
-		if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height - 60), (float)200, (float)50), "Back to Menu"))
+		if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 60, 200, 50), "Back to Menu"))
 		{
 			Application.LoadLevel("Menu");
 		}
-		GUI.TextArea(new Rect((float)5, (float)400, (float)360, (float)240), displayBuffer, 4096);
+		GUI.TextArea(new Rect(5, 400, 360, 240), displayBuffer, 4096);
 	}
 
 	public virtual void PutMsg(string msg)

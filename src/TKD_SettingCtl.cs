@@ -115,7 +115,7 @@ public class TKD_SettingCtl : MonoBehaviour
 	/// </summary>
 	public virtual new void SpawnTank()
 	{
-		if ((bool)((UnityEngine.Object)myTankCtl))
+		if (myTankCtl)
 		{
 			// DestroyImmediate removes the old tank in this frame, so the old and new tanks never
 			// coexist at the same origin.
