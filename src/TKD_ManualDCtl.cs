@@ -190,15 +190,10 @@ public class TKD_ManualDCtl : MonoBehaviour
 		upgradeInfo = new UserUpgradeInfo();
 		upgradeInfo.id = myTankID;
 		upgradeInfo.LoadUpgradeInfo();
-		GameObject[] spawnPoints = null;
-		spawnPoints = GameObject.FindGameObjectsWithTag("Respawn");
-		int i = 0;
-		GameObject[] points = spawnPoints;
-		int length = points.Length;
+		GameObject[] points = GameObject.FindGameObjectsWithTag("Respawn");
 		TK_TankCtl enemyTank;
-		for (; i < length; i++)
+		for (int i = 0; i < points.Length; i++)
 		{
-			enemyTank = null;
 			// Random.Range with int arguments excludes the maximum, so enemy tank IDs run from
 			// TANK0 to TANK11.
 			enemyTank = tankMngObj.SpawnTank("EnemyTank", "Enemy", "TANK" + UnityEngine.Random.Range(0, 12), points[i].transform.position, points[i].transform.rotation);
@@ -252,8 +247,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool pressed = default(bool);
-		pressed = true;
+		bool pressed = true;
 		// Engine hum is louder while the tank is moving.
 		if (myTankCtl.currentVelocity == 0)
 		{
@@ -289,9 +283,7 @@ public class TKD_ManualDCtl : MonoBehaviour
 		// Clears the ring each frame; DrawCircle is not called in this mode.
 		lineRenderer.SetVertexCount(0);
 		RaycastHit hitInfo = default(RaycastHit);
-		hitInfo = new RaycastHit();
 		Ray ray = default(Ray);
-		ray = new Ray();
 		if (!myTankCtl)
 		{
 			return;
@@ -439,22 +431,17 @@ public class TKD_ManualDCtl : MonoBehaviour
 	public virtual void PutMsg(string msg)
 	{
 		string result = null;
-		int slot;
 		int lineCount;
 		int idx;
 		if (msgIdx < msgRingBuffer.Length)
 		{
-			string[] buffer = msgRingBuffer;
-			int nextIdx;
-			msgIdx = (nextIdx = (slot = msgIdx)) + 1;
-			buffer[slot] = msg;
+			msgRingBuffer[msgIdx++] = msg;
 		}
 		else
 		{
 			msgIdx = 0;
 			msgRingBuffer[msgIdx++] = msg;
 		}
-		lineCount = default(int);
 		lineCount = 0;
 		while (lineCount < 14)
 		{

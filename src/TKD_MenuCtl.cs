@@ -6,8 +6,7 @@ public class TKD_MenuCtl : MonoBehaviour
 {
 	public virtual void OnGUI()
 	{
-		float top = default(float);
-		top = 50f;
+		float top = 50f;
 		// All buttons share a centred 200-wide column and are spaced 60 px apart starting 150 px
 		// from the top. Each label loads the scene with the matching name, so the scene names must
 		// exist in the build.

@@ -135,14 +135,10 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		upgradeInfo = new UserUpgradeInfo();
 		upgradeInfo.id = myTankID;
 		upgradeInfo.LoadUpgradeInfo();
-		GameObject[] spawnPoints = null;
-		spawnPoints = GameObject.FindGameObjectsWithTag("Respawn");
-		int i = 0;
-		GameObject[] points = spawnPoints;
+		GameObject[] points = GameObject.FindGameObjectsWithTag("Respawn");
 		TK_TankCtl enemyTank;
-		for (; i < points.Length; i++)
+		for (int i = 0; i < points.Length; i++)
 		{
-			enemyTank = null;
 			enemyTank = tankMngObj.SpawnTank("EnemyTank", "Enemy", "TANK" + UnityEngine.Random.Range(0, 12), points[i].transform.position, points[i].transform.rotation);
 			enemyTank.autoFireFlag = true;
 			enemyTank.CallBackFunction = CallBackFunc;
@@ -204,8 +200,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		{
 			return;
 		}
-		float cameraHeight = default(float);
-		cameraHeight = currentCamera.transform.position.y;
+		float cameraHeight = currentCamera.transform.position.y;
 		// The camera follows the tank in X/Z but keeps its own height, so scroll-wheel zoom
 		// persists.
 		currentCamera.transform.position = myTankCtl.gameObject.transform.position;
@@ -265,8 +260,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		if (safe)
 		{
 			UnityEngine.Debug.Log("spawn tank on that position. It's safe");
-			TK_TankCtl spawnedTank = null;
-			spawnedTank = tankMngObj.SpawnTank(tankID, teamID, tankInfoID, pos, rot);
+			TK_TankCtl spawnedTank = tankMngObj.SpawnTank(tankID, teamID, tankInfoID, pos, rot);
 			spawnedTank.autoFireFlag = true;
 			spawnedTank.CallBackFunction = CallBackFunc;
 			// A newly placed enemy immediately becomes the player's aim target.
@@ -281,10 +275,9 @@ public class TKD_NavMeshDemo : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.Label(new Rect(120, 50, 240, 50), tankMngObj.ip_I18NObj.GetGlobalString(tmpTankInfoObj.name));
-		string text = null;
 		// The localized ST2001 format string must use placeholders no higher than {11} to match
 		// these 12 arguments.
-		text = string.Format(tankMngObj.ip_I18NObj.GetGlobalString("ST2001"), new object[12]
+		string text = string.Format(tankMngObj.ip_I18NObj.GetGlobalString("ST2001"), new object[12]
 		{
 			tmpTankInfoObj.maxArmor,
 			upgradeInfo.GetUpgradeValByKey("ARMOR"),
@@ -312,22 +305,17 @@ public class TKD_NavMeshDemo : MonoBehaviour
 	public virtual void PutMsg(string msg)
 	{
 		string result = null;
-		int slot;
 		int lineCount;
 		int idx;
 		if (msgIdx < msgRingBuffer.Length)
 		{
-			string[] buffer = msgRingBuffer;
-			int nextIdx;
-			msgIdx = (nextIdx = (slot = msgIdx)) + 1;
-			buffer[slot] = msg;
+			msgRingBuffer[msgIdx++] = msg;
 		}
 		else
 		{
 			msgIdx = 0;
 			msgRingBuffer[msgIdx++] = msg;
 		}
-		lineCount = default(int);
 		lineCount = 0;
 		while (lineCount < 14)
 		{

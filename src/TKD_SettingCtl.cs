@@ -145,8 +145,7 @@ public class TKD_SettingCtl : MonoBehaviour
 	/// </summary>
 	public virtual new void GUI_Update()
 	{
-		bool pressed;
-		pressed = true;
+		bool pressed = true;
 		TankInfo tanki = tankMngObj.GetTankInfoByID(myTankID);
 		UpgradeInfo upgradeInfo1 = null;
 		int val = default(int);
