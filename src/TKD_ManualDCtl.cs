@@ -235,11 +235,10 @@ public class TKD_ManualDCtl : MonoBehaviour
 		// closes the loop.
 		for (int i = 0; i < segments + 1; i++)
 		{
-			// 0.0174532925 is pi/180, turning degrees into radians; the ring lies in the XZ plane,
-			// 4 units above the tank.
-			radius = Mathf.Sin((float)0.017453292519943295 * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.x;
+			// The ring lies in the XZ plane, 4 units above the tank.
+			radius = Mathf.Sin(Mathf.Deg2Rad * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.x;
 			posY = myTankCtl.transform.position.y + 4f;
-			height = Mathf.Cos((float)0.017453292519943295 * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.z;
+			height = Mathf.Cos(Mathf.Deg2Rad * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.z;
 			lineRenderer.SetPosition(i, new Vector3(radius, posY, height));
 			angle += 360f / segments;
 		}

@@ -185,9 +185,9 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		}
 		for (int i = 0; i < segments + 1; i++)
 		{
-			radius = Mathf.Sin((float)0.017453292519943295 * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.x;
+			radius = Mathf.Sin(Mathf.Deg2Rad * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.x;
 			posY = myTankCtl.transform.position.y + 4f;
-			height = Mathf.Cos((float)0.017453292519943295 * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.z;
+			height = Mathf.Cos(Mathf.Deg2Rad * angle) * myTankCtl.hawkeyeRadius + myTankCtl.transform.position.z;
 			lineRenderer.SetPosition(i, new Vector3(radius, posY, height));
 			angle += 360f / segments;
 		}

@@ -40,7 +40,7 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		const float Rad = (float)(Math.PI / 180);
+		const float Rad = Mathf.Deg2Rad;
 		internal N.Quaternion q;
 
 		internal Quaternion(N.Quaternion q) => this.q = q;
@@ -121,6 +121,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Deg2Rad = (float)(Math.PI / 180);
+
 		public static float Sin(float f) => MathF.Sin(f);
 		public static float Cos(float f) => MathF.Cos(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
