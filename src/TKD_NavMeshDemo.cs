@@ -37,7 +37,7 @@ public class TKD_NavMeshDemo : MonoBehaviour
 	{
 		string[] parts = param.Split(";"[0]);
 		TK_ItemCtl itemCtl = null;
-		TK_TankCtl t = null;
+		TK_TankCtl otherTank = null;
 		PutMsg(Time.time + " Event : " + eid + " from " + tkCtl.tankID);
 		TK_EVENT evt = eid;
 		if (evt == TK_EVENT.OnHello)
@@ -78,8 +78,8 @@ public class TKD_NavMeshDemo : MonoBehaviour
 		}
 		if (evt == TK_EVENT.OnDetectTank)
 		{
-			t = (TK_TankCtl)go.GetComponent(typeof(TK_TankCtl));
-			if (t && tkCtl.teamID != t.teamID)
+			otherTank = (TK_TankCtl)go.GetComponent(typeof(TK_TankCtl));
+			if (otherTank && tkCtl.teamID != otherTank.teamID)
 			{
 				tkCtl.aimTarget = go.transform;
 				// Moving to its own position stops the tank so it engages the detected enemy
